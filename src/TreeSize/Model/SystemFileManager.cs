@@ -1,0 +1,24 @@
+using System.Diagnostics;
+
+
+namespace Cysaren.TreeSize.Model
+{
+    public abstract class SystemFileManager : ISystemFileManager
+    {
+        #region ISystemFileManager Members
+        public abstract void Invoke(string pPath);
+        #endregion // ISystemFileManager Members
+
+        #region Protected TreeSize.Utils.ISystemFileManager Members
+        protected void DoInvoke(string pFileName, string pPath)
+        {
+            Process P = new Process();
+            P.StartInfo.FileName  = pFileName;
+            P.StartInfo.Arguments = pPath;
+            // Starts the process and returns at once, without waiting for it to exit or keeping
+            // the Process object.
+            P.Start();
+        } // DoInvoke
+        #endregion // Protected TreeSize.Utils.ISystemFileManager Members
+    }
+}
