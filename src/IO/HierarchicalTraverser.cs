@@ -113,6 +113,8 @@ namespace Cysaren.IO
 			this.SetTraversingPropertyRecursively(pHierarchicalObject.Parent, true);
 			Root.TopXXXFileList.BeginUpdate();
 			this.ReadTree((IHierarchicalEnumerator)pHierarchicalObject.GetEnumerator(), pHierarchicalObject);
+			// The listed files join their collections once every collection is in the tree.
+			Root.TopXXXFileList.RegisterItemsOnParents();
 
 		    Root.TopXXXFileList.EndUpdate();
 			this.SetTraversingPropertyRecursively(pHierarchicalObject.Parent, false);
@@ -127,7 +129,6 @@ namespace Cysaren.IO
 			lItemCollection.Compression = pCurrentObject.Compression;
 			ProcessEnumerator(pEnumerator, pCurrentObject, lItemCollection);
 			AddItemCollectionNodeIfRequired(pCurrentObject, lItemCollection);
-			Root.TopXXXFileList.RegisterItemsOnParents();
 			pCurrentObject.IsCurrentlyTraversing = false;
 		}
 

@@ -1,4 +1,5 @@
 using System.Windows.Forms;
+using Cysaren.Utils;
 
 namespace Cysaren.TreeSize
 {

@@ -6,6 +6,7 @@ namespace Cysaren.TreeSize
 	[FlagsAttribute]
 	public enum CompressionStates
 	{
+		None = 0,
 		Yes = 1,
 		No = 2
 	}

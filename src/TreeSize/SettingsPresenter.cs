@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using Cysaren.TreeSize.GUI;
+using Cysaren.TreeSize.Model;
 
 namespace Cysaren.TreeSize
 {

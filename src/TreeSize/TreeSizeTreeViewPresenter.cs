@@ -3,6 +3,8 @@ namespace Cysaren.TreeSize
     using System;
     using System.Collections.Generic;
     using System.Windows.Forms;
+    using Cysaren.TreeSize.GUI;
+    using Cysaren.Utils;
 
     /// <summary>
     ///  Presenter for the tree view.
@@ -65,6 +67,18 @@ namespace Cysaren.TreeSize
                 // The flag is set only after the scan has been started, so a failure while
                 // starting leaves it false and a later focus tries again.
                 IsScanned = true;
+            }
+        }
+
+        /// <summary>
+        /// Shows the selected entry on the details page when the tree is left.
+        /// </summary>
+        public void LostFocus()
+        {
+            TreeSizeTreeNode tSelectedNode = View.TreeView.SelectedNode as TreeSizeTreeNode;
+            if (tSelectedNode != null)
+            {
+                View.DetailsView.ShowFor(tSelectedNode.ReferencedObject);
             }
         }
 

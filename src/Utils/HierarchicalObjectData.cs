@@ -955,7 +955,7 @@ namespace Cysaren.Utils
         /// <returns>true of the element is a folder, otherwise false.</returns>
         public bool IsFolder()
         {
-            return ((Attributes & TreeSizeFileAttributes.TreeSizeFileAttributesDirectory) == TreeSizeFileAttributes.TreeSizeFileAttributesDirectory);
+            return ((Attributes & TreeSizeFileAttributes.Directory) == TreeSizeFileAttributes.Directory);
         }
 
         /// <summary>
@@ -1341,7 +1341,7 @@ namespace Cysaren.Utils
             {
                 int lFolders = (int)pSubtrahendObject.GetPlainSizeValue(ViewType.Folders);
                 // we have to subtract ourself too
-                if (pSubtrahendObject.ObjectType == HierarchicalObjectType.Container)
+                if (pSubtrahendObject.ObjectType == HierarchicalObjectType.Folder)
                 {
                     lFolders++;
                 }
@@ -1370,7 +1370,7 @@ namespace Cysaren.Utils
             }
 
             // for shortcuts we don't have to add
-            if (pChildObject.ObjectType == HierarchicalObjectType.Container)
+            if (pChildObject.ObjectType == HierarchicalObjectType.Folder)
             {
                 Add(pChildObject, true);
             }

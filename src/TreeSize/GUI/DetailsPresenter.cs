@@ -49,7 +49,7 @@ namespace Cysaren.TreeSize.GUI
 
                 // Details are loaded only when the details view is on the selected tab, so a
                 // hidden details tab costs no work.
-                if (CurrentControls.Contains(View.DetailsView))
+                if (CurrentControls.Contains((Control) View.DetailsView))
                 {
                     // The cast requires the selected node to be a TreeSizeTreeNode.
                     TreeSizeTreeNode Node = (TreeSizeTreeNode) View.TreeView.SelectedNode;

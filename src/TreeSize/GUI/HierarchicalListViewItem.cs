@@ -136,7 +136,7 @@ namespace Cysaren.TreeSize.GUI
       
                 if (Fsi.Exists)
                 {
-                    OSSpecificFunctions.GetSystemFileManager().Invoke(Fsi.FullName);
+                    OSSpecificFactoryCreator.GetOSSpecificFactory().GetSystemFileManager().Invoke(Fsi.FullName);
                 }
                 else
                 {

@@ -626,25 +626,25 @@ namespace Cysaren.TreeSize.GUI
       // 
       menuItem_SortBySize.IsSingleCheckMode = true;
       menuItem_SortBySize.SettingsPresenter = null;
-      menuItem_SortBySize.SortDirection = Cysaren.TreeSize.GUI.SortDirection.Ascending;
+      menuItem_SortBySize.SortDirection = Cysaren.TreeSize.SortDirection.Ascending;
       resources.ApplyResources(menuItem_SortBySize, "menuItem_SortBySize");
-      menuItem_SortBySize.ViewType = Cysaren.TreeSize.GUI.ViewType.Allocated;
+      menuItem_SortBySize.ViewType = Cysaren.TreeSize.ViewType.Allocated;
       // 
       // menuItem_SortByName
       // 
       menuItem_SortByName.IsSingleCheckMode = true;
       menuItem_SortByName.SettingsPresenter = null;
-      menuItem_SortByName.SortDirection = Cysaren.TreeSize.GUI.SortDirection.Descending;
+      menuItem_SortByName.SortDirection = Cysaren.TreeSize.SortDirection.Descending;
       resources.ApplyResources(menuItem_SortByName, "menuItem_SortByName");
-      menuItem_SortByName.ViewType = Cysaren.TreeSize.GUI.ViewType.Name;
+      menuItem_SortByName.ViewType = Cysaren.TreeSize.ViewType.Name;
       // 
       // menuItem_SortByNumberOfFiles
       // 
       menuItem_SortByNumberOfFiles.IsSingleCheckMode = true;
       menuItem_SortByNumberOfFiles.SettingsPresenter = null;
-      menuItem_SortByNumberOfFiles.SortDirection = Cysaren.TreeSize.GUI.SortDirection.Ascending;
+      menuItem_SortByNumberOfFiles.SortDirection = Cysaren.TreeSize.SortDirection.Ascending;
       resources.ApplyResources(menuItem_SortByNumberOfFiles, "menuItem_SortByNumberOfFiles");
-      menuItem_SortByNumberOfFiles.ViewType = Cysaren.TreeSize.GUI.ViewType.Files;
+      menuItem_SortByNumberOfFiles.ViewType = Cysaren.TreeSize.ViewType.Files;
       // 
       // menuItem_Display
       // 
@@ -657,28 +657,28 @@ namespace Cysaren.TreeSize.GUI
       // 
       // menuItem_DisplaySize
       // 
-      menuItem_DisplaySize.DisplayPrefix = Cysaren.TreeSize.GUI.ViewType.None;
+      menuItem_DisplaySize.DisplayPrefix = Cysaren.TreeSize.ViewType.None;
       menuItem_DisplaySize.IsSingleCheckMode = true;
       menuItem_DisplaySize.SettingsPresenter = null;
       resources.ApplyResources(menuItem_DisplaySize, "menuItem_DisplaySize");
       // 
       // menuItem_DisplaySizeOnDisc
       // 
-      menuItem_DisplaySizeOnDisc.DisplayPrefix = Cysaren.TreeSize.GUI.ViewType.None;
+      menuItem_DisplaySizeOnDisc.DisplayPrefix = Cysaren.TreeSize.ViewType.None;
       menuItem_DisplaySizeOnDisc.IsSingleCheckMode = true;
       menuItem_DisplaySizeOnDisc.SettingsPresenter = null;
       resources.ApplyResources(menuItem_DisplaySizeOnDisc, "menuItem_DisplaySizeOnDisc");
       // 
       // menuItem_DisplayPercent
       // 
-      menuItem_DisplayPercent.DisplayPrefix = Cysaren.TreeSize.GUI.ViewType.None;
+      menuItem_DisplayPercent.DisplayPrefix = Cysaren.TreeSize.ViewType.None;
       menuItem_DisplayPercent.IsSingleCheckMode = true;
       menuItem_DisplayPercent.SettingsPresenter = null;
       resources.ApplyResources(menuItem_DisplayPercent, "menuItem_DisplayPercent");
       // 
       // menuItem_DisplayNumberOfFiles
       // 
-      menuItem_DisplayNumberOfFiles.DisplayPrefix = Cysaren.TreeSize.GUI.ViewType.None;
+      menuItem_DisplayNumberOfFiles.DisplayPrefix = Cysaren.TreeSize.ViewType.None;
       menuItem_DisplayNumberOfFiles.IsSingleCheckMode = true;
       menuItem_DisplayNumberOfFiles.SettingsPresenter = null;
       resources.ApplyResources(menuItem_DisplayNumberOfFiles, "menuItem_DisplayNumberOfFiles");
@@ -698,35 +698,35 @@ namespace Cysaren.TreeSize.GUI
       menuItem_UnitByte.IsSingleCheckMode = true;
       menuItem_UnitByte.SettingsPresenter = null;
       resources.ApplyResources(menuItem_UnitByte, "menuItem_UnitByte");
-      menuItem_UnitByte.UnitType = Cysaren.TreeSize.GUI.UnitType.Byte;
+      menuItem_UnitByte.UnitType = Cysaren.TreeSize.UnitType.Byte;
       // 
       // menuItem_UnitKilo
       // 
       menuItem_UnitKilo.IsSingleCheckMode = true;
       menuItem_UnitKilo.SettingsPresenter = null;
       resources.ApplyResources(menuItem_UnitKilo, "menuItem_UnitKilo");
-      menuItem_UnitKilo.UnitType = Cysaren.TreeSize.GUI.UnitType.Byte;
+      menuItem_UnitKilo.UnitType = Cysaren.TreeSize.UnitType.Byte;
       // 
       // menuItem_UnitMega
       // 
       menuItem_UnitMega.IsSingleCheckMode = true;
       menuItem_UnitMega.SettingsPresenter = null;
       resources.ApplyResources(menuItem_UnitMega, "menuItem_UnitMega");
-      menuItem_UnitMega.UnitType = Cysaren.TreeSize.GUI.UnitType.Byte;
+      menuItem_UnitMega.UnitType = Cysaren.TreeSize.UnitType.Byte;
       // 
       // menuItem_UnitGiga
       // 
       menuItem_UnitGiga.IsSingleCheckMode = true;
       menuItem_UnitGiga.SettingsPresenter = null;
       resources.ApplyResources(menuItem_UnitGiga, "menuItem_UnitGiga");
-      menuItem_UnitGiga.UnitType = Cysaren.TreeSize.GUI.UnitType.Byte;
+      menuItem_UnitGiga.UnitType = Cysaren.TreeSize.UnitType.Byte;
       // 
       // menuItem_UnitMixed
       // 
       menuItem_UnitMixed.IsSingleCheckMode = true;
       menuItem_UnitMixed.SettingsPresenter = null;
       resources.ApplyResources(menuItem_UnitMixed, "menuItem_UnitMixed");
-      menuItem_UnitMixed.UnitType = Cysaren.TreeSize.GUI.UnitType.Byte;
+      menuItem_UnitMixed.UnitType = Cysaren.TreeSize.UnitType.Byte;
       // 
       // menuItem_DecimalPlaces
       // 
@@ -961,7 +961,7 @@ namespace Cysaren.TreeSize.GUI
       treeSizeTreeView1.ShowLines = false;
       treeSizeTreeView1.ShowRootLines = false;
       treeSizeTreeView1.Sorted = false;
-      treeSizeTreeView1.Sorting = Cysaren.TreeSize.GUI.SortDirection.Ascending;
+      treeSizeTreeView1.Sorting = Cysaren.TreeSize.SortDirection.Ascending;
       treeSizeTreeView1.LostFocus += new System.EventHandler(treeSizeTreeView1_LostFocus);
       treeSizeTreeView1.BeforeExpand += new System.Windows.Forms.TreeViewCancelEventHandler(treeSizeTreeView1_BeforeExpand);
       treeSizeTreeView1.KeyDown += new System.Windows.Forms.KeyEventHandler(treeSizeTreeView1_KeyDown);
@@ -991,7 +991,7 @@ namespace Cysaren.TreeSize.GUI
       resources.ApplyResources(topXXXListView, "topXXXListView");
       topXXXListView.FullRowSelect = true;
       topXXXListView.Name = "topXXXListView";
-      topXXXListView.Sorting = Cysaren.TreeSize.GUI.SortDirection.Ascending;
+      topXXXListView.Sorting = Cysaren.TreeSize.SortDirection.Ascending;
       topXXXListView.View = System.Windows.Forms.View.Details;
       topXXXListView.ColumnClick += new System.Windows.Forms.ColumnClickEventHandler(topXXXListView_ColumnClick);
       topXXXListView.GotFocus += new System.EventHandler(topXXXListView_GotFocus);

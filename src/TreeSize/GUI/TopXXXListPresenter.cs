@@ -88,6 +88,7 @@ namespace Cysaren.TreeSize.GUI
 			else
 			{
 				comparer = new TreeSizeComparer(curHIColumn.ViewType);
+				topList.ListViewItemSorter = comparer;
 			}
 
 			this.ProcessUserFriendly(topList.Sort);

@@ -526,9 +526,9 @@ namespace  Cysaren.TreeSize.GUI
         private static int HandleComparison(IComparer pComparer, SortDirection pSortDirection, object x, object y)
         {
             int compareResult = pComparer.Compare(x, y);
-            // Reverse negates the comparer result; every other direction keeps the comparer's own
-            // order.
-            if (pSortDirection == SortDirection.Reverse)
+            // Ascending negates the comparer result, so the smaller comes first; Descending keeps
+            // the comparer's own order, the larger first.
+            if (pSortDirection == SortDirection.Ascending)
             {
                 compareResult *= -1;
             }
@@ -644,7 +644,7 @@ namespace  Cysaren.TreeSize.GUI
                 FileSystemInfo directoryInfo = new DirectoryInfo(path);
                 if (directoryInfo.Exists)
                 {
-                    OSSpecificFunctions.GetSystemFileManager().Invoke(directoryInfo.FullName);
+                    OSSpecificFactoryCreator.GetOSSpecificFactory().GetSystemFileManager().Invoke(directoryInfo.FullName);
                 }
                 else
                 {

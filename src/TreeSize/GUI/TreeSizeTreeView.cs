@@ -1,11 +1,10 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using Cysaren.TreeSize.Implementation.Utils;
 using Cysaren.TreeSize.Model;
 using Cysaren.TreeSize.Properties;
 using Cysaren.Utils;
-using DelegateParameterless=Cysaren.TreeSize.Model.DelegateParameterless;
+using DelegateParameterless=Cysaren.TreeSize.DelegateParameterless;
     
 
 

@@ -2,7 +2,7 @@ using System;
 using Cysaren.Utils;
 
 
-namespace Cysaren.TreeSize
+namespace Cysaren.TreeSize.GUI
 {
 
     /// <summary>

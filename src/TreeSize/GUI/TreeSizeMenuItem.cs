@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 
 
-namespace Cysaren.TreeSize
+namespace Cysaren.TreeSize.GUI
 {
     /// <summary>
     /// Menu item that supports single or multi-check behavior of its children.
