@@ -54,6 +54,15 @@ namespace Cysaren.TreeSize.Tests
         public TreeSizeTreeNode Root { get { return (TreeSizeTreeNode)Form.TreeView.Nodes[0]; } }
         public ListView Details { get { return (ListView)Form.DetailsView; } }
 
+        /// <summary>Goes to the top files tab, as a user does.</summary>
+        public TopXXXListView ShowTopFiles()
+        {
+            Tabs.SelectedIndex = 2;
+            Form.TopXXXListView.Focus();
+            Pump();
+            return Form.TopXXXListView;
+        }
+
         /// <summary>The menu entry at the given indexes below "Menu".</summary>
         public MenuItem Menu(int pGroup, int pItem)
         {

@@ -106,10 +106,7 @@ namespace Cysaren.TreeSize.Tests
         {
             using (TestWindow w = new TestWindow().Start())
             {
-                TopXXXListView top = w.Form.TopXXXListView;
-                w.Tabs.SelectedIndex = 2;
-                top.Focus();
-                TestWindow.Pump();
+                TopXXXListView top = w.ShowTopFiles();
                 Assert.Equal("top.txt=" + Kb(50000 / 1024.0, 1) + "|a.doc=" + Kb(20000 / 1024.0, 1) + "|song.mp3=" + Kb(10000 / 1024.0, 1) + "|b.txt=" + Kb(3000 / 1024.0, 1) + "|", Rows(top, ViewType.Size));
                 string docs = Path.Combine(w.Dir, "docs");
                 Assert.Equal("top.txt=" + w.Dir + "|a.doc=" + docs + "|song.mp3=" + Path.Combine(w.Dir, "music") + "|b.txt=" + docs + "|",
@@ -272,10 +269,7 @@ namespace Cysaren.TreeSize.Tests
         {
             using (TestWindow w = new TestWindow().Start())
             {
-                TopXXXListView top = w.Form.TopXXXListView;
-                w.Tabs.SelectedIndex = 2;
-                top.Focus();
-                TestWindow.Pump();
+                TopXXXListView top = w.ShowTopFiles();
                 top.Items[1].Selected = true;
                 w.ClickCommand(top, "Delete");
                 TestWindow.Pump();
