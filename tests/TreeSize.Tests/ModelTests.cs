@@ -207,7 +207,7 @@ namespace Cysaren.TreeSize.Tests
             list.Add(files[3], parent);
             list.Add(files[1], parent);
             list.Add(files[2], parent);
-            list.Add(files[1], parent);
+            list.Add(new List<IHierarchicalObject>(Scan(m_Dir).TopXXXFileList)[1], parent);
             Assert.Equal(new[] { "a.doc", "song.mp3" }, new List<IHierarchicalObject>(list).ConvertAll(f => f.DisplayName).ToArray());
 
             list.Add(files[0], parent);
