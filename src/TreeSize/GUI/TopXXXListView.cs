@@ -114,10 +114,6 @@ namespace Cysaren.TreeSize.GUI
         /// </summary>
         public new void Sort()
         {
-            if (ListViewItemSorter == null)
-            {
-                return;
-            }
             HierarchicalListViewItem[] lItems = new HierarchicalListViewItem[Items.Count];
             Items.CopyTo(lItems, 0);
             Array.Sort(lItems, delegate(HierarchicalListViewItem x, HierarchicalListViewItem y)
