@@ -253,6 +253,9 @@ namespace Cysaren.TreeSize.Tests
                 Assert.Equal(60000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
                 Assert.Equal(2, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Files));
                 Assert.EndsWith(Kb(60000 / 1024.0, 1) + "  " + Path.GetFileName(w.Dir), w.Root.Text);
+                Assert.Equal("top.txt=|song.mp3=|", Rows(w.ShowTopFiles(), ViewType.FullPath));
+                Assert.Same(w.Root, w.Form.TreeView.SelectedNode);
+                w.Tabs.SelectedIndex = 0;
 
                 File.WriteAllBytes(Path.Combine(w.Dir, "music", "new.bin"), new byte[7000]);
                 w.Form.TreeView.SelectedNode = w.Child(w.Root, "music");

@@ -804,8 +804,13 @@ namespace  Cysaren.TreeSize.GUI
                     if ((!(ReferencedObject is ItemData) && ReferencedObject.GetPlainSizeValue(ViewType.Files) == 0 && ReferencedObject.GetPlainSizeValue(ViewType.Folders) == 0) || ReferencedObject is ItemData)
                     {
                         // The parent is saved before Remove, because Parent is null afterwards,
-                        // and its icon is updated to the new child count.
+                        // and its icon is updated to the new child count. A selected node hands
+                        // the selection to its parent, as the tree's sorting does.
                         TreeSizeTreeNode parentNode = (TreeSizeTreeNode)Parent;
+                        if (TreeView != null && TreeView.SelectedNode == this)
+                        {
+                            TreeView.SelectedNode = parentNode;
+                        }
                         Remove();
                         parentNode.SetImageIndex();
                     }
