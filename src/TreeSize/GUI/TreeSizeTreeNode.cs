@@ -807,7 +807,7 @@ namespace  Cysaren.TreeSize.GUI
                         // and its icon is updated to the new child count. A selected node hands
                         // the selection to its parent, as the tree's sorting does.
                         TreeSizeTreeNode parentNode = (TreeSizeTreeNode)Parent;
-                        if (TreeView != null && TreeView.SelectedNode == this)
+                        if (TreeView.SelectedNode == this)
                         {
                             TreeView.SelectedNode = parentNode;
                         }
