@@ -169,8 +169,13 @@ namespace Cysaren.IO
 			if (this.IsFolder())
 			{
 				FileSystemEnumerator fse;
-				// The child inherits the follow-links setting.
+				// The child inherits the follow-links setting. A link is descended only when links
+				// are followed; otherwise its enumerator lists nothing.
 				fse = new FileSystemEnumerator( m_CurrentLevel[m_CurrentObjectIndex].FullName, FollowLinks);
+				if (this.IsLink() && !FollowLinks)
+				{
+					fse.m_CurrentLevel = new FileSystemInfo[0];
+				}
 				return fse;
 			}
 			return null;
@@ -229,7 +234,8 @@ namespace Cysaren.IO
 					m_CurrentLevel[0] = new FileInfo(m_Path);
 					if (!m_CurrentLevel[0].Exists)
 					{
-						ShouldReset = true;
+						// A missing file leaves an empty level, so later passes find nothing either.
+						m_CurrentLevel = new FileSystemInfo[0];
 					}
 				}
 			}

@@ -67,6 +67,9 @@ namespace Cysaren.IO
 				catch (UnauthorizedAccessException)
 				{
 				}
+				catch (System.IO.IOException)
+				{
+				}
 			}
 
 			if (Root_Start)

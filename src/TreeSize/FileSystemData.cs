@@ -95,8 +95,11 @@ namespace Cysaren.TreeSize
 		
 		private void Reload(TreeSizeEventHandler<Command> pEventHandler)
 		{
+			// A single file is refreshed with the level that holds it.
 			if(this.ObjectType == HierarchicalObjectType.Folder)
 				this.ReloadFolder(pEventHandler);
+			else if(this.ObjectType == HierarchicalObjectType.Item)
+				this.Parent.ExecuteCommand(Command.Refresh, pEventHandler);
 			else
 				this.ReloadItemCollection(pEventHandler);
 		}
@@ -171,7 +174,7 @@ namespace Cysaren.TreeSize
 				// from the tree.
 				lDeleted = true;
 			}
-			catch(IOException)
+			catch(Exception)
 			{
 				this.ErrorMessage = "Problems with deleting " + this.FullPath;
 				this.RaiseInstanceChangedEvent(ChangedCause.Error);

@@ -320,7 +320,7 @@ namespace Cysaren.TreeSize
             // refreshes the node.
             this.HasChanged = true;
 
-            // The event only fires after BeginUpdate or EndUpdate has set RaiseChangedEvent. Until
+            // The event only fires after EndUpdate has set RaiseChangedEvent. Until
             // then changes just accumulate in HasChanged and ChangedCause.
             if (this.InstanceChanged != null && (this.RaiseChangedEvent && this.HasChanged))
             {
@@ -360,12 +360,11 @@ namespace Cysaren.TreeSize
         }
 
         /// <summary>
-        /// Despite its name, this turns event raising on; later changes fire InstanceChanged right
-        /// away.
+        /// Turns event raising off; EndUpdate fires one InstanceChanged for the bundled changes.
         /// </summary>
         public void BeginUpdate()
         {
-            this.RaiseChangedEvent = true;
+            this.RaiseChangedEvent = false;
         }
 
         public virtual int CompareTo(IHierarchicalObject pOtherObject, ViewType pViewType)
@@ -666,8 +665,7 @@ namespace Cysaren.TreeSize
         #region private methods
 
         /// <summary>
-        /// Adds the child's sizes and dates to this object and then re-adds the child at the parent
-        /// level. This keeps going upward through every ancestor.
+        /// Adds the child's sizes and dates to this object and then to every ancestor.
         /// </summary>
         private void AddInformation(IHierarchicalObject pChildObject, bool pNotifyParent)
         {
@@ -688,11 +686,10 @@ namespace Cysaren.TreeSize
             
             if (pNotifyParent)
             {
-                // Must stay last. The parent's AddChild attaches the same child node to the
-                // parent's tree too.
+                // Must stay last. The ancestors take the child's figures without taking the child.
                 if (this.Parent != null)
                 {
-                    this.Parent.AddChild(pChildObject, pNotifyParent);
+                    this.Parent.Update(pChildObject, true, true);
                 }
             }
         }
@@ -722,10 +719,14 @@ namespace Cysaren.TreeSize
                 int lFolders   = (int)pChildObject.GetPlainSizeValue(ViewType.Folders);
                 int lFiles     = (int)pChildObject.GetPlainSizeValue(ViewType.Files);
 
+                // A folder child counts itself as a folder too, as Substract takes it off.
+                if (pChildObject.ObjectType == HierarchicalObjectType.Folder)
+                {
+                    lFolders++;
+                }
+
                 FolderSizeData folderSize = (FolderSizeData)this.Size;
-                // The +1 counts the child itself as a folder. Item children are counted this way
-                // as well.
-                folderSize.Add(lSize, lAllocated, lFolders + 1, lFiles);
+                folderSize.Add(lSize, lAllocated, lFolders, lFiles);
             }
             this.RaiseInstanceChangedEvent(ChangedCause.ValueChanged);
         }
@@ -918,10 +919,14 @@ namespace Cysaren.TreeSize
             {
                 lPercent = 100.0;
             }
+            else if (this.Parent.GetFormattedSizeValue(ViewType.Allocated, UnitType.Byte) == 0)
+            {
+                // A parent with zero allocated size gives 0 %, not a division by zero.
+                lPercent = 0.0;
+            }
             else
             {
-                // The share is of the parent's allocated size, not the root's. A parent with zero
-                // allocated size gives NaN or infinity.
+                // The share is of the parent's allocated size, not the root's.
                 lPercent = this.GetFormattedSizeValue(ViewType.Allocated, UnitType.Byte) / this.Parent.GetFormattedSizeValue(ViewType.Allocated, UnitType.Byte) * 100.0;
             }
 

@@ -67,6 +67,10 @@ namespace Cysaren.TreeSize
                 {
                     //Inaccessible items are skipped
                 }
+                catch (System.IO.IOException)
+                {
+                    // So are locked or unreadable ones
+                }
             }
 
             // The re-read totals are added back into the parent.

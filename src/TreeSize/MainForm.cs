@@ -394,6 +394,7 @@ namespace Cysaren.TreeSize
 			// 
 			resources.ApplyResources(this.linkLabel2, "linkLabel2");
 			this.linkLabel2.Name = "linkLabel2";
+			this.linkLabel2.Click += new EventHandler(this.linkLabel2_Click);
 			// 
 			// linkLabel1
 			// 

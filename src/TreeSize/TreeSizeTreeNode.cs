@@ -493,7 +493,12 @@ namespace Cysaren.TreeSize
 
 		private void ProcessInstanceChanged(ChangedCause pCause)
 		{
-			if (TreeView != null && ((TreeSizeTreeView)TreeView).IsTimerActive && pCause == ChangedCause.ValueChanged)
+			// A change queued for a node that has left the tree in the meantime has nothing to show.
+			if (TreeView == null)
+			{
+				return;
+			}
+			if (((TreeSizeTreeView)TreeView).IsTimerActive && pCause == ChangedCause.ValueChanged)
 			{
 				return;
 			}

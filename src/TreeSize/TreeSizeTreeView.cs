@@ -99,9 +99,9 @@ namespace Cysaren.TreeSize
                 this.Timer.Tick += OnTimerTick;
             }
 
-            // With the counter at 0, at least one tick passes before the timer can stop. Later
+            // With the counter at 1, at least one tick passes before the timer can stop. Later
             // ticks make it negative.
-            m_MinimalNumberOfTicks = 0;
+            m_MinimalNumberOfTicks = 1;
             this.Timer.Enabled = true;
         }
 

@@ -49,8 +49,9 @@ namespace Cysaren.TreeSize
         public void RefreshAllRoots()
         {
             // Every current root path is collected before any scan starts. ScanRootNodes adds a
-            // fresh root per path, so the existing roots are neither reused nor removed here.
+            // fresh root per path, so the existing roots are removed first.
             List<string> tDriveLetters = GetRootPaths(View.TreeView.Nodes);
+            View.TreeView.Nodes.Clear();
             ScanRootNodes(tDriveLetters);
         }
 

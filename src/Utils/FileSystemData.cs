@@ -129,13 +129,15 @@ namespace Cysaren.Utils
         #endregion
 
         /// <summary>
-        /// Every type other than Folder goes to the item-collection path, which throws for a single
-        /// Item.
+        /// A single Item is refreshed with the level that holds it; every other type goes to the
+        /// item-collection path.
         /// </summary>
         private void Reload(TreeSize.TreeSizeEventHandler<TreeSize.Command> pEventHandler)
         {
             if (ObjectType == TreeSize.HierarchicalObjectType.Folder)
                 ReloadFolder(pEventHandler);
+            else if (ObjectType == TreeSize.HierarchicalObjectType.Item)
+                Parent.ExecuteCommand(TreeSize.Command.Refresh, pEventHandler);
             else
                 ReloadItemCollection(pEventHandler);
         }
@@ -190,8 +192,8 @@ namespace Cysaren.Utils
         }
 
         /// <summary>
-        /// Returns true also when the path no longer exists. Only IOException is caught here, so
-        /// other exceptions reach the caller.
+        /// Returns true also when the path no longer exists. A failure, such as a read-only or
+        /// protected file, sets the error message and returns false.
         /// </summary>
         private bool DeleteCurrentFromSystem()
         {
@@ -221,7 +223,7 @@ namespace Cysaren.Utils
                 // Folder nor Item.
                 lIsSucceeded = true;
             }
-            catch (System.IO.IOException)
+            catch (System.Exception)
             {
                 // The error text is the resource message, a space, then the full path.
                 ErrorMessage = TreeSize.Properties.Resources.Exception_ProblemsWithDeleting + " " + FullPath;

@@ -28,7 +28,11 @@ namespace Cysaren.Utils
 
         public GTreeNode<T> Add(GTreeNode<T> pNode)
         {
-            base.Add(pNode);
+            // A node already listed here is not listed a second time.
+            if (!Contains(pNode))
+            {
+                base.Add(pNode);
+            }
             pNode.Parent = m_Parent;
             return pNode;
         }

@@ -1151,9 +1151,9 @@ namespace Cysaren.Utils
 
         static int RoundValue(double pValue)
         {
-            // This tests 9 times the value against 5, so any value above about 0.56 is rounded up;
-            // for example, 0.6 gives 1 and 0.5 gives 0.
-            if (((pValue * 10.0) - pValue) > 5)
+            // Rounds up only when the fraction is above one half; for example, 5.0 gives 5, 0.6
+            // gives 1 and 0.5 gives 0.
+            if (((pValue - (int)pValue) * 10.0) > 5)
             {
                 return (int)pValue + 1;
             }

@@ -52,6 +52,7 @@ namespace Cysaren.TreeSize.Tests
                 File.WriteAllBytes(Path.Combine(m_Dir, "d" + i, "in.bin"), new byte[100 * (i + 1)]);
                 File.WriteAllBytes(Path.Combine(m_Dir, "f" + i), new byte[1000]);
             }
+            System.Diagnostics.Process.Start("ln", "-s " + m_Dir + " " + Path.Combine(m_Dir, "d0", "up")).WaitForExit();
             FileSystemInfo[] listing = new DirectoryInfo(m_Dir).GetFileSystemInfos();
             Assert.True(Array.FindIndex(listing, f => f is FileInfo) < Array.FindLastIndex(listing, f => f is DirectoryInfo));
 
@@ -233,6 +234,9 @@ namespace Cysaren.TreeSize.Tests
             Assert.False(file.MoveNext());
 
             Assert.False(new FileSystemEnumerator(Path.Combine(m_Dir, "docs")).MoveNext());
+            FileSystemEnumerator missingFile = new FileSystemEnumerator(Path.Combine(m_Dir, "missing"));
+            Assert.False(missingFile.MoveNext());
+            Assert.False(missingFile.MoveNext());
         }
         #endregion
 

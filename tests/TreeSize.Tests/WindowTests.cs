@@ -141,8 +141,10 @@ namespace Cysaren.TreeSize.Tests
                 Assert.Equal("docs", Names(w.Root)[0]);
                 Assert.True(w.Menu(0, 2).Checked);
 
+                w.Form.TreeView.SelectedNode = null;
                 w.Menu(0, 0).PerformClick();
                 Assert.Equal(new[] { "[Collection of files inside...]", "docs", "music" }, Names(w.Root));
+                Assert.Same(w.Root, w.Form.TreeView.SelectedNode);
                 Assert.True(w.Menu(0, 0).Checked);
                 Assert.False(w.Menu(0, 1).Checked);
                 Assert.False(w.Menu(0, 2).Checked);
@@ -264,6 +266,19 @@ namespace Cysaren.TreeSize.Tests
                 Assert.Equal(17000, w.Child(w.Root, "music").ReferencedObject.GetPlainSizeValue(ViewType.Size));
                 Assert.Equal(67000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
                 Assert.EndsWith(Kb(67000 / 1024.0, 1) + "  " + Path.GetFileName(w.Dir), w.Root.Text);
+            }
+        }
+
+        [Fact]
+        public void RefreshAllRootsScansEachRootAgainInPlaceOfTheOld()
+        {
+            using (TestWindow w = new TestWindow().Start())
+            {
+                File.WriteAllBytes(Path.Combine(w.Dir, "new.bin"), new byte[7000]);
+                new TreeSizeTreeViewPresenter(w.Form).RefreshAllRoots();
+                TestWindow.WaitFor(() => !w.Root.ReferencedObject.IsCurrentlyTraversing && !w.Form.TreeView.IsTimerActive);
+                Assert.Single(w.Form.TreeView.Nodes);
+                Assert.EndsWith(Kb(90000 / 1024.0, 1) + "  " + Path.GetFileName(w.Dir), w.Root.Text);
             }
         }
 

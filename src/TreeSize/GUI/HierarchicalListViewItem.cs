@@ -93,8 +93,8 @@ namespace Cysaren.TreeSize.GUI
         /// </summary>
         public void QueryCommandList(ICommandList pCommandList, ICommandHandler pHandler)
         {
-            pCommandList.AddCommand(Cysaren.TreeSize.Properties.Resources.Command_OpenWithFileExplorer, Command.OpenFileManager, this);
-            pCommandList.AddCommand(Cysaren.TreeSize.Properties.Resources.Command_Delete, Command.Delete, this);
+            pCommandList.AddCommand(Cysaren.TreeSize.Properties.Resources.Command_OpenWithFileExplorer, Command.OpenFileManager, pHandler);
+            pCommandList.AddCommand(Cysaren.TreeSize.Properties.Resources.Command_Delete, Command.Delete, pHandler);
         } // QueryCommandList
 
 

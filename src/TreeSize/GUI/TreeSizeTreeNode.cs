@@ -622,7 +622,7 @@ namespace  Cysaren.TreeSize.GUI
                 {
                     TreeView.SelectedNode = this;
                 }
-                if (HasChildren)
+                if (HasChildren && WasExpanded)
                 {
                     Expand();
                 }
@@ -786,9 +786,15 @@ namespace  Cysaren.TreeSize.GUI
         /// <param name="pCause">Defines the cause that initiated the event.</param>
         private void ProcessInstanceChanged(ChangedCause pCause)
         {
+            // A change queued for a node that has left the tree in the meantime has nothing to
+            // show.
+            if (TreeView == null)
+            {
+                return;
+            }
             // While the view's refresh timer runs, value changes are skipped because the timer
             // updates the texts.
-            if (TreeView != null && ((((TreeSizeTreeView)TreeView).IsTimerActive == true)) && pCause == ChangedCause.ValueChanged)
+            if (((((TreeSizeTreeView)TreeView).IsTimerActive == true)) && pCause == ChangedCause.ValueChanged)
             {//refresh is enough
                 return;
             }

@@ -71,7 +71,7 @@ namespace Cysaren.TreeSize.GUI
         public void Sort()
         {
             TreeNode OriginalNode = SelectedNode;
-            TreeNode OriginalParent = OriginalNode.Parent;
+            TreeNode OriginalParent = (OriginalNode != null) ? OriginalNode.Parent : null;
 
             // The Sorted flag of the root-level nodes is cleared while TreeSizeTreeNode.Sort
             // rearranges them and set again afterwards. Running this through ProcessUserFriendly
@@ -212,7 +212,7 @@ namespace Cysaren.TreeSize.GUI
                 Timer.Tick += OnTimerTick;
             }
 
-            m_MinimalNumberOfTicks = 0x0; // to let timer run at least one more tick, which is necessary in case all nodes
+            m_MinimalNumberOfTicks = 0x1; // to let timer run at least one more tick, which is necessary in case all nodes
             // where attached to the timer already and no new nodes will appear
 
             Timer.Enabled = true; // start or restart is handled by windows internal timer implementation
@@ -523,7 +523,7 @@ namespace Cysaren.TreeSize.GUI
             }
 
             // Decremented on every tick, including the last one, so it goes below zero; StartTimer
-            // resets it to zero.
+            // sets it to one again.
             m_MinimalNumberOfTicks--;
         } // OnTimerTick
         #endregion Event Handling

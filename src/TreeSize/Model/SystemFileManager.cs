@@ -15,9 +15,10 @@ namespace Cysaren.TreeSize.Model
             Process P = new Process();
             P.StartInfo.FileName  = pFileName;
             P.StartInfo.Arguments = pPath;
-            // Starts the process and returns at once, without waiting for it to exit or keeping
-            // the Process object.
+            // Starts the process and returns at once, without waiting for it to exit; the Process
+            // object is released at once.
             P.Start();
+            P.Dispose();
         } // DoInvoke
         #endregion // Protected TreeSize.Utils.ISystemFileManager Members
     }

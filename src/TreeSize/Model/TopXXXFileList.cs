@@ -104,10 +104,9 @@ namespace Cysaren.TreeSize.Model
         public void RegisterItemsOnParents( )
         {
             //  create an array to avoid exceptions thrown when removing and adding to a collection in a foreach loop
-            IList<IHierarchicalObject> copyOfFileList = new List<IHierarchicalObject>(FileList);
-            
             lock (((System.Collections.ICollection)FileList).SyncRoot)
             {
+                IList<IHierarchicalObject> copyOfFileList = new List<IHierarchicalObject>(FileList);
                 foreach (IHierarchicalObject file in copyOfFileList)
                 {
                     if (file.Parent == null)
@@ -253,14 +252,22 @@ namespace Cysaren.TreeSize.Model
             }
             
             //  list is subscribed to the change event of all of it's elements and updates itself automatically
-            FileList.Remove(changedObject);
+            lock (((System.Collections.ICollection)FileList).SyncRoot)
+            {
+                int position = FileList.IndexOf(changedObject);
+                if (position >= 0)
+                {
+                    RemoveAt(position);
+                }
+            }
         }
         
         private void RemoveAt(int pPosition)
         {
-            // The parent entry is removed first because it is looked up through the element at
-            // pPosition.
+            // The parent entry and the change subscription are removed first because they are
+            // looked up through the element at pPosition.
             ParentList.Remove(FileList[pPosition]);
+            FileList[pPosition].InstanceChanged -= new TreeSizeEventHandler<ChangedCause>(OnFileChanged);
             FileList.RemoveAt(pPosition);
         }
 
@@ -274,9 +281,9 @@ namespace Cysaren.TreeSize.Model
 
         private bool ContainsEntry(string pPath)
         {
-            IList<IHierarchicalObject> copyList = new List<IHierarchicalObject>(FileList);
             lock (((System.Collections.ICollection)FileList).SyncRoot)
             {
+                IList<IHierarchicalObject> copyList = new List<IHierarchicalObject>(FileList);
                 foreach (IHierarchicalObject entry in copyList)
                 {
                     // Matches on each entry's FullPath display string using case-sensitive ordinal
