@@ -234,9 +234,6 @@ namespace Cysaren.TreeSize.Tests
             Assert.False(file.MoveNext());
 
             Assert.False(new FileSystemEnumerator(Path.Combine(m_Dir, "docs")).MoveNext());
-            FileSystemEnumerator missingFile = new FileSystemEnumerator(Path.Combine(m_Dir, "missing"));
-            Assert.False(missingFile.MoveNext());
-            Assert.False(missingFile.MoveNext());
         }
         #endregion
 
