@@ -4,7 +4,7 @@ using System;
 namespace Cysaren.IO
 {
     /// <summary>
-    /// Implements the font interface found in à <see cref="ICysarenFont"/>.
+    /// Implements the font interface found in <see cref="ICysarenFont"/>.
     /// </summary>
     public class CysarenFont : ICysarenFont
     {
@@ -70,7 +70,7 @@ namespace Cysaren.IO
         /// <summary>
         /// Gets and sets the style of the current <see cref="Font"/> object.
         /// </summary>
-        /// <returns>The value of the style property as a <see cref="CysarenFontStyles"/> value. This returns a bitwise combination of one or more <see cref=" HierarchicalListViewFontStyle"/> values. </returns>
+        /// <returns>The value of the style property as a <see cref="CysarenFontStyles"/> value. This returns a bitwise combination of one or more <see cref="CysarenFontStyles"/> values. </returns>
         public CysarenFontStyles Style
         {
             get

@@ -51,10 +51,10 @@ namespace Cysaren.IO
 
 		#region Private methods
 
-		private bool HasAttribute(TreeSizeFileAttributes p_fAttribute)
+		private bool HasAttribute(TreeSizeFileAttributes pAttribute)
 		{
 			// True only when every bit of the given flag is set in the current entry's attributes.
-			return p_fAttribute == (this.GetAttributes() & p_fAttribute);
+			return pAttribute == (this.GetAttributes() & pAttribute);
 		}
 
 		/// <summary>
@@ -192,7 +192,7 @@ namespace Cysaren.IO
 			// Rounds up to whole clusters, e.g. 5000 bytes with 4096-byte clusters gives 2
 			// clusters, so 8192 bytes on disk. A cluster size of 0 gets past the check above and
 			// makes this division non-finite.
-			long NormalClusterCount = (long)Math.Ceiling((double)ByteCount / (double)pClusterSize);
+			long NormalClusterCount = (long)Math.Ceiling((double)ByteCount / pClusterSize);
 			long SizeOnDisk = NormalClusterCount * pClusterSize;
 			
 			pSizeData.Add(ByteCount, SizeOnDisk);

@@ -42,9 +42,9 @@ namespace Cysaren.IO
 		{
 			// Only the call that starts the traversal sets the flags and clears them at the end,
 			// so nested calls leave the outer state in place.
-			bool Root_Start = !pParent.Root.IsCurrentlyTraversing;
+			bool lStartsTraversal = !pParent.Root.IsCurrentlyTraversing;
 			//wichtig: das flag seklektiv zurücksetzen
-			if (Root_Start)
+			if (lStartsTraversal)
 			{
 				this.SetTraversingPropertyRecursively(pParent, true);
 			}
@@ -72,7 +72,7 @@ namespace Cysaren.IO
 				}
 			}
 
-			if (Root_Start)
+			if (lStartsTraversal)
 			{
 				this.SetTraversingPropertyRecursively(pParent, false);
 			}

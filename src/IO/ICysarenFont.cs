@@ -22,6 +22,6 @@ namespace Cysaren.IO
         string Name { get; set; }
         float Size { get; set; }
         CysarenFontStyles Style { get; set; }
-        int GetTextWidth(string aText);
+        int GetTextWidth(string pText);
     }
 }
