@@ -12,9 +12,9 @@ namespace Cysaren.Utils
         }
 
         public FileSystemData(
-            TreeSize.HierarchicalObjectType pState, IO.IHierarchicalEnumerator pEnumerator,
+            TreeSize.HierarchicalObjectType pType, IO.IHierarchicalEnumerator pEnumerator,
             IHierarchicalRoot pRoot)
-            : base(pState, pEnumerator, pRoot)
+            : base(pType, pEnumerator, pRoot)
         {
         }
 

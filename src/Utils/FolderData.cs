@@ -43,8 +43,7 @@ namespace Cysaren.Utils
                                                         string pErrorMessage)
         {
             IHierarchicalObject lNewObject;
-            TreeSize.HierarchicalObjectType lObjectType = pType;
-            switch (lObjectType)
+            switch (pType)
             {
                 case TreeSize.HierarchicalObjectType.Folder:
                     lNewObject = new FolderData(Root, pDisplayName, pErrorMessage);

@@ -29,7 +29,7 @@ namespace Cysaren.Utils
         string m_Owner;
         IHierarchicalRoot m_Root;
         BasicSizeData m_Size;
-        HierarchicalObjectType m_State;
+        HierarchicalObjectType m_ObjectType;
         ChangedCause m_ChangedCause;
         bool m_RaiseChangedEvent;
 
@@ -192,11 +192,11 @@ namespace Cysaren.Utils
         {
             get
             {
-                return (m_State);
+                return (m_ObjectType);
             }
             private set
             {
-                m_State = value;
+                m_ObjectType = value;
                 RaiseInstanceChangedEvent(ChangedCause.ValueChanged);
             }
         }
@@ -876,8 +876,7 @@ namespace Cysaren.Utils
 
                 case ViewType.CreationDate:
                     {
-                        string lDate = FormatDate(CreationDate);
-                        lResult = lDate;
+                        lResult = FormatDate(CreationDate);
                         break;
                     }
 
@@ -1283,7 +1282,7 @@ namespace Cysaren.Utils
             }
             // Blankspace is set only by the font overload of GetFormattedString, which must run
             // before this method.
-            int lDiffInt = RoundValue((double)(lDiff) / (double)Blankspace);
+            int lDiffInt = RoundValue((double)lDiff / Blankspace);
 
             lResult.Append(' ', lDiffInt);
 

@@ -29,7 +29,7 @@ namespace Cysaren.Utils
         }
 
         /// Creates a new <see cref="ItemCollectionData" /> instance.
-        /// The initialized <see cref="HierarchicalObjectData" /> instance is associated with the specified <see cref="IHierarchicalRoot" /> and contains an invalid <see cref="PureSizeData" /> instance with the specified <paramref name="pErrorMessage" />.
+        /// The initialized <see cref="HierarchicalObjectData" /> instance is associated with the specified <see cref="IHierarchicalRoot" /> and contains an invalid <see cref="BasicSizeData" /> instance with the specified <paramref name="pErrorMessage" />.
         /// The created <see cref="HierarchicalObjectData" /> instance is will be displayed with the <paramref name="pDisplayName" /> instance.
         /// <param name="pRoot">The corresponding <see cref="IHierarchicalRoot" /> instance.</param>
         /// <param name="pDisplayName">A path instance which is used as this instance's display name.</param>
