@@ -16,6 +16,6 @@ namespace Cysaren.Utils
         /// </summary>
         void RegisterItemsOnParents();
 
-        event DelegateParameterless InstaceChanged;
+        event DelegateParameterless InstanceChanged;
     }
 }

@@ -148,7 +148,7 @@ namespace Cysaren.Utils
             // as well.
             if (Parent != null && Parent.GetPlainSizeValue(ViewType.Files) == 0)
             {
-                ((HierarchicalObjectData)Parent).RemoveFromStructure();
+                Parent.RemoveFromStructure();
             }
         }
 

@@ -120,7 +120,7 @@ namespace Cysaren.TreeSize.Model
         }
 
         /// <summary>
-        /// Until EndUpdate, InstaceChanged is suppressed. EndUpdate then raises it once, whether or
+        /// Until EndUpdate, InstanceChanged is suppressed. EndUpdate then raises it once, whether or
         /// not anything changed.
         /// </summary>
         public void BeginUpdate()
@@ -273,9 +273,9 @@ namespace Cysaren.TreeSize.Model
 
         private void RaiseInstanceChangedEvent()
         {
-            if (m_RaiseEvents && InstaceChanged != null)
+            if (m_RaiseEvents && InstanceChanged != null)
             {
-                InstaceChanged();
+                InstanceChanged();
             }
         }
 
@@ -331,7 +331,7 @@ namespace Cysaren.TreeSize.Model
 
         
         #region Data
-        public event DelegateParameterless InstaceChanged;
+        public event DelegateParameterless InstanceChanged;
         private Dictionary<IHierarchicalObject, IHierarchicalObject> m_ParentList;
         private List<IHierarchicalObject> m_List;
         private TreeSizeComparer m_CurrentComparer;
