@@ -200,13 +200,13 @@ namespace Cysaren.TreeSize
 
             // The numeric UnitType value is the number of divisions by 1024. Example: 3,145,728
             // bytes as Mega gives 3.0.
-            int i = (int)pUnitType;
+            int divisionsTotal = (int)pUnitType;
 
             // This overload cannot report a unit, so Mixed cannot be resolved here and falls back
             // to Mega.
-            if (i == (int)UnitType.Mixed)
-                i = (int)UnitType.Mega;
-            for (int u = 0; u < i; u++)
+            if (divisionsTotal == (int)UnitType.Mixed)
+                divisionsTotal = (int)UnitType.Mega;
+            for (int currDivision = 0; currDivision < divisionsTotal; currDivision++)
             {
                 dValue /= 1024;
             }

@@ -9,7 +9,7 @@ namespace Cysaren.TreeSize
     {
         public static string FormatWithDecimalPlaces(double pValue, int pDecimalPlaces)
         {
-            if (pDecimalPlaces < 0x0)
+            if (pDecimalPlaces < 0)
             {
                 throw new ArgumentOutOfRangeException("pDecimalPlaces", "Value must be greater or equal than zero.");
             }

@@ -16,12 +16,12 @@ namespace Cysaren.TreeSize
 	{
 		#region Construction
 
-		public FileSystemData(HierarchicalObjectType pState, IHierarchicalRoot pRoot) :
-			base(pState, pRoot)
+		public FileSystemData(HierarchicalObjectType pType, IHierarchicalRoot pRoot) :
+			base(pType, pRoot)
 		{}
 
-		public FileSystemData(HierarchicalObjectType pState, IHierarchicalEnumerator pEnumerator, IHierarchicalRoot pRoot) :
-			base(pState, pEnumerator, pRoot)
+		public FileSystemData(HierarchicalObjectType pType, IHierarchicalEnumerator pEnumerator, IHierarchicalRoot pRoot) :
+			base(pType, pEnumerator, pRoot)
 		{}
 
 		public FileSystemData(IHierarchicalEnumerator pEnumerator, IHierarchicalRoot pRoot, string pErrorMessage) :
@@ -32,9 +32,9 @@ namespace Cysaren.TreeSize
 		
 		#region Methods
 
-		public override IHierarchicalObject CreateChild(HierarchicalObjectType pState, IHierarchicalEnumerator pEnumerator)
+		public override IHierarchicalObject CreateChild(HierarchicalObjectType pType, IHierarchicalEnumerator pEnumerator)
 		{
-			HierarchicalObjectData lChild = new FileSystemData(pState, pEnumerator, this.Root);
+			HierarchicalObjectData lChild = new FileSystemData(pType, pEnumerator, this.Root);
 			this.AddChild(lChild, false);
 			return lChild;
 		}

@@ -33,14 +33,14 @@ namespace Cysaren.TreeSize
         private GTreeNode<IHierarchicalObject> m_Node;
         private IHierarchicalRoot m_Root;
         private BasicSizeData m_Size;
-        private HierarchicalObjectType m_State;
+        private HierarchicalObjectType m_ObjectType;
         private ChangedCause m_ChangedCause;
         private bool m_RaiseChangedEvent;
 
 
-        protected HierarchicalObjectData(HierarchicalObjectType pState, IHierarchicalRoot pRoot)
+        protected HierarchicalObjectData(HierarchicalObjectType pType, IHierarchicalRoot pRoot)
         {
-            this.ObjectType = pState;
+            this.ObjectType = pType;
             this.Root = pRoot;
 
             this.ErrorMessage = null;
@@ -54,13 +54,13 @@ namespace Cysaren.TreeSize
 
             // Must run after ObjectType is set, because the object type decides between item and
             // folder size data.
-            this.InitilizeSize();
+            this.InitializeSize();
         }
 
 
-        protected HierarchicalObjectData(HierarchicalObjectType pState,
+        protected HierarchicalObjectData(HierarchicalObjectType pType,
                                          IHierarchicalEnumerator pEnumerator,
-                                         IHierarchicalRoot pRoot) : this(pState, pRoot)
+                                         IHierarchicalRoot pRoot) : this(pType, pRoot)
         {
             // Runs after the chained constructor, so Size already exists when the compression
             // state is written.
@@ -118,10 +118,10 @@ namespace Cysaren.TreeSize
 
         public HierarchicalObjectType ObjectType
         {
-            get { return this.m_State; }
+            get { return this.m_ObjectType; }
             private set 
             {
-                this.m_State = value;
+                this.m_ObjectType = value;
                 this.RaiseInstanceChangedEvent(ChangedCause.ValueChanged);
             }
         }
@@ -408,15 +408,15 @@ namespace Cysaren.TreeSize
         /// constructor that takes exactly the runtime types of state, enumerator and root, or
         /// GetConstructor returns null.
         /// </summary>
-        public virtual IHierarchicalObject CreateChild(HierarchicalObjectType pState, IHierarchicalEnumerator pEnumerator)
+        public virtual IHierarchicalObject CreateChild(HierarchicalObjectType pType, IHierarchicalEnumerator pEnumerator)
         {
             Type lType = this.GetType();
-            ConstructorInfo lConstructorInfo = lType.GetConstructor(new Type[] { pState.GetType(), pEnumerator.GetType(), this.Root.GetType() });
-            IHierarchicalObject lIHItem = (IHierarchicalObject)lConstructorInfo.Invoke(new object[] { pState, pEnumerator, this.Root });
+            ConstructorInfo lConstructorInfo = lType.GetConstructor(new Type[] { pType.GetType(), pEnumerator.GetType(), this.Root.GetType() });
+            IHierarchicalObject lNewObject = (IHierarchicalObject)lConstructorInfo.Invoke(new object[] { pType, pEnumerator, this.Root });
             // The parent is not notified here, so only this object's totals grow by the child's
             // size.
-            this.AddChild(lIHItem, false);
-            return lIHItem;
+            this.AddChild(lNewObject, false);
+            return lNewObject;
         }
 
         public virtual IHierarchicalObject CreateChild(IHierarchicalEnumerator pEnumerator, string pErrorMessage)
@@ -425,9 +425,9 @@ namespace Cysaren.TreeSize
             // pErrorMessage must not be null, because its GetType call selects the error
             // constructor.
             ConstructorInfo lConstructorInfo = lType.GetConstructor(new Type[] { pEnumerator.GetType(), this.Root.GetType(), pErrorMessage.GetType() });
-            IHierarchicalObject lIHItem = (IHierarchicalObject)lConstructorInfo.Invoke(new object[] { pEnumerator, this.Root, pErrorMessage });
-            this.AddChild(lIHItem, false);
-            return lIHItem;
+            IHierarchicalObject lNewObject = (IHierarchicalObject)lConstructorInfo.Invoke(new object[] { pEnumerator, this.Root, pErrorMessage });
+            this.AddChild(lNewObject, false);
+            return lNewObject;
         }
         
         public void EndUpdate()
@@ -769,7 +769,7 @@ namespace Cysaren.TreeSize
         }
 
 
-        private void InitilizeSize()
+        private void InitializeSize()
         {
             if (this.ObjectType == HierarchicalObjectType.Item)
             {
@@ -906,9 +906,9 @@ namespace Cysaren.TreeSize
 
             // Pads with spaces that fill the missing pixel width. For a target of 63 px, a text of
             // 40 px and a space of 4 px, that is 23 / 4 = 5.75, so 6 spaces.
-            int lSpaceLines = RoundValue(((double)lRequestDifference) / Blankspace);
+            int lSpaceCount = RoundValue(((double)lRequestDifference) / Blankspace);
 
-            result.Append(' ', lSpaceLines);
+            result.Append(' ', lSpaceCount);
             return result;
         }
 

@@ -85,7 +85,7 @@ namespace Cysaren.TreeSize
 	/// pairs.
 	/// </summary>
 	void BeginUpdate();
-	IHierarchicalObject CreateChild(HierarchicalObjectType pState, IHierarchicalEnumerator pEnumerator);
+	IHierarchicalObject CreateChild(HierarchicalObjectType pType, IHierarchicalEnumerator pEnumerator);
 	/// <summary>
 	/// This overload creates a child that holds an error message instead of scanned data.
 	/// </summary>

@@ -47,7 +47,7 @@ namespace Cysaren.TreeSize
 	/// </summary>
 	void Scan<T>(IHierarchicalObject pHierarchicalObject, TreeSizeEventHandler<T> pEventHandler, T pReferencedObject);
 	void ScanItems<T>(IHierarchicalObject pItemCollection, TreeSizeEventHandler<T> pEventHandler, T pReferencedObject);
-	IHierarchicalObject CreateHierarchicalObject(HierarchicalObjectType pState);
+	IHierarchicalObject CreateHierarchicalObject(HierarchicalObjectType pType);
 	#endregion
     }
 }

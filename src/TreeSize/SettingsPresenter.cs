@@ -11,7 +11,7 @@ namespace Cysaren.TreeSize
     /// </summary>
     public class SettingsPresenter
     {
-	#region Istance data members
+	#region Instance data members
 
 	private ITreeSizeView m_View;
 
@@ -24,7 +24,7 @@ namespace Cysaren.TreeSize
     #endregion
 
 
-    #region Istance properties
+    #region Instance properties
     private ITreeSizeView View
 	{
 	    get

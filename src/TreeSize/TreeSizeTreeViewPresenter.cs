@@ -50,9 +50,9 @@ namespace Cysaren.TreeSize
         {
             // Every current root path is collected before any scan starts. ScanRootNodes adds a
             // fresh root per path, so the existing roots are removed first.
-            List<string> tDriveLetters = GetRootPaths(View.TreeView.Nodes);
+            List<string> tRootPaths = GetRootPaths(View.TreeView.Nodes);
             View.TreeView.Nodes.Clear();
-            ScanRootNodes(tDriveLetters);
+            ScanRootNodes(tRootPaths);
         }
 
         public void InitializeFirstScan(string pPath)
