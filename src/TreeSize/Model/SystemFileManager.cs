@@ -12,13 +12,13 @@ namespace Cysaren.TreeSize.Model
         #region Protected TreeSize.Utils.ISystemFileManager Members
         protected void DoInvoke(string pFileName, string pPath)
         {
-            Process P = new Process();
-            P.StartInfo.FileName  = pFileName;
-            P.StartInfo.Arguments = pPath;
+            Process lProcess = new Process();
+            lProcess.StartInfo.FileName  = pFileName;
+            lProcess.StartInfo.Arguments = pPath;
             // Starts the process and returns at once, without waiting for it to exit; the Process
             // object is released at once.
-            P.Start();
-            P.Dispose();
+            lProcess.Start();
+            lProcess.Dispose();
         } // DoInvoke
         #endregion // Protected TreeSize.Utils.ISystemFileManager Members
     }

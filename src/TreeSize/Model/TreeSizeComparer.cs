@@ -36,28 +36,28 @@ namespace Cysaren.TreeSize.Model
         public int Compare(object x, object y)
         {
             // try interface ITreeSizeComparable, if not possible use interface IComparable
-            ITreeSizeComparable<IHierarchicalObject> Comparer = x as ITreeSizeComparable<IHierarchicalObject>;
+            ITreeSizeComparable<IHierarchicalObject> treeSizeComparable = x as ITreeSizeComparable<IHierarchicalObject>;
 
             // When x is not an ITreeSizeComparable, fall back to IComparable. CompareViewType is
             // then ignored.
-            if (Comparer == null)
+            if (treeSizeComparable == null)
             {
                 // just to make sure that some object implements either ITreeSizeComparable or
                 // IComparable
-                IComparable Comparer2 = x as IComparable;
+                IComparable comparable = x as IComparable;
 
 
-                if (Comparer2 == null)
+                if (comparable == null)
                 {
                     throw new ArgumentException("Object must implement either IComparable or ITreeSizeComparable.");
                 }
 
-                return Comparer2.CompareTo(y);
+                return comparable.CompareTo(y);
             }
 
             // y is cast without a check, so a y that is not an IHierarchicalObject throws
             // InvalidCastException.
-            return Comparer.CompareTo((IHierarchicalObject) y, CompareViewType);
+            return treeSizeComparable.CompareTo((IHierarchicalObject) y, CompareViewType);
         } // Compare
         #endregion
     } // TreeSizeComparer
