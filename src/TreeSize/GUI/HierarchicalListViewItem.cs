@@ -130,22 +130,22 @@ namespace Cysaren.TreeSize.GUI
             if (pCommand == Command.OpenFileManager)
             {
                 // A folder opens at itself; a file opens at the folder that contains it.
-                string Pth = ReferencedObject.IsFolder() ? ReferencedObject.FullPath : ReferencedObject.GetFormattedString(ViewType.PathWithoutName);
-                System.IO.FileSystemInfo Fsi = new System.IO.DirectoryInfo(Pth);
+                string path = ReferencedObject.IsFolder() ? ReferencedObject.FullPath : ReferencedObject.GetFormattedString(ViewType.PathWithoutName);
+                System.IO.FileSystemInfo directoryInfo = new System.IO.DirectoryInfo(path);
 
       
-                if (Fsi.Exists)
+                if (directoryInfo.Exists)
                 {
-                    OSSpecificFactoryCreator.GetOSSpecificFactory().GetSystemFileManager().Invoke(Fsi.FullName);
+                    OSSpecificFactoryCreator.GetOSSpecificFactory().GetSystemFileManager().Invoke(directoryInfo.FullName);
                 }
                 else
                 {
-                    ((ICommandHandler) ReferencedObject).ExecuteCommand(Command.Delete);
+                    ReferencedObject.ExecuteCommand(Command.Delete);
                 }
             }
             else
             {
-                ((ICommandHandler) ReferencedObject).ExecuteCommand(pCommand, pEventHandler);
+                ReferencedObject.ExecuteCommand(pCommand, pEventHandler);
             }
         } // ExecuteCommand
         #endregion Command Handling

@@ -15,7 +15,7 @@ namespace Cysaren.TreeSize.GUI
 
     private System.Windows.Forms.ImageList imageList1;
 
-    private TreeSizeTreeViewPresenter m_TreeSizePresenter;
+    private TreeSizeTreeViewPresenter m_TreeViewPresenter;
     private TopXXXListPresenter m_TopXXXListPresenter;
     private SettingsPresenter m_SettingsPresenter;
     private MenuPresenter m_MenuPresenter;
@@ -53,7 +53,7 @@ namespace Cysaren.TreeSize.GUI
     private TreeSizeMenuItem menuItem_DefaultSettings;
     private TreeSizeContextMenu treeSizeContextMenu;
     private TextBox textBox1;
-    private InputPanel m_inputPanel;
+    private InputPanel m_InputPanel;
     private Label label14;
     private LinkLabel linkLabel3;
     private TabPage tabPage_TreeSizePro;
@@ -124,8 +124,8 @@ namespace Cysaren.TreeSize.GUI
     }
     private TreeSizeTreeViewPresenter TreeViewPresenter
     {
-      get { return m_TreeSizePresenter; }
-      set { m_TreeSizePresenter = value; }
+      get { return m_TreeViewPresenter; }
+      set { m_TreeViewPresenter = value; }
     }
     private TopXXXListPresenter TopXXXListPresenter
     {
@@ -319,7 +319,7 @@ namespace Cysaren.TreeSize.GUI
 
     private void InitializeSortMenu()
     {
-      MenuItem menu = null;
+      TreeSizeMenuItem menu = null;
 
       switch (GlobalSettings.SortBy)
       {
@@ -338,13 +338,13 @@ namespace Cysaren.TreeSize.GUI
 
       if (menu != null)
       {
-        ((TreeSizeMenuItem)menu).CheckCurrent();
+        menu.CheckCurrent();
       }
     }
 
     private void InitializeUnitTypeMenu()
     {
-      MenuItem menu = null;
+      TreeSizeMenuItem menu = null;
 
       switch (GlobalSettings.DisplayUnitType)
       {
@@ -369,13 +369,13 @@ namespace Cysaren.TreeSize.GUI
 
       if (menu != null)
       {
-        ((TreeSizeMenuItem)menu).CheckCurrent();
+        menu.CheckCurrent();
       }
     }
 
     private void InitializeDecimalsMenu()
     {
-      MenuItem menu = null;
+      TreeSizeMenuItem menu = null;
 
       switch (GlobalSettings.DecimalPlaces)
       {
@@ -397,13 +397,13 @@ namespace Cysaren.TreeSize.GUI
 
       if (menu != null)
       {
-        ((TreeSizeMenuItem)menu).CheckCurrent();
+        menu.CheckCurrent();
       }
     }
 
     private void InitializeDisplaysMenu()
     {
-      MenuItem menu = null;
+      TreeSizeMenuItem menu = null;
 
       switch (GlobalSettings.DisplayViewType)
       {
@@ -425,7 +425,7 @@ namespace Cysaren.TreeSize.GUI
 
       if (menu != null)
       {
-        ((TreeSizeMenuItem)menu).CheckCurrent();
+        menu.CheckCurrent();
       }
     }
     #endregion
@@ -445,7 +445,7 @@ namespace Cysaren.TreeSize.GUI
     }
     public InputPanel InputPanel
     {
-      get { return m_inputPanel; }
+      get { return m_InputPanel; }
     }
 
     /// <summary>
@@ -538,7 +538,7 @@ namespace Cysaren.TreeSize.GUI
       menuItem_DefaultSettings = new Cysaren.TreeSize.GUI.TreeSizeMenuItem();
       treeSizeContextMenu = new Cysaren.TreeSize.GUI.TreeSizeContextMenu();
       textBox1 = new System.Windows.Forms.TextBox();
-      m_inputPanel = new Microsoft.WindowsCE.Forms.InputPanel();
+      m_InputPanel = new Microsoft.WindowsCE.Forms.InputPanel();
       label14 = new System.Windows.Forms.Label();
       linkLabel3 = new System.Windows.Forms.LinkLabel();
       tabPage_TreeSizePro = new System.Windows.Forms.TabPage();

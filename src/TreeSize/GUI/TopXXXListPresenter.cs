@@ -10,7 +10,7 @@ namespace Cysaren.TreeSize.GUI
 	class TopXXXListPresenter
 	{
 		private ITreeSizeView m_View;
-		private HierarchicalListViewColumn m_oldSortColumn;
+		private HierarchicalListViewColumn m_OldSortColumn;
 
 		public TopXXXListPresenter(ITreeSizeView pView)
 		{
@@ -60,17 +60,17 @@ namespace Cysaren.TreeSize.GUI
 		public void SortColumn(object sender, ColumnClickEventArgs e)
 		{
 			TopXXXListView topList = sender as TopXXXListView;
-			HierarchicalListViewColumn curHIColumn = topList.Columns[e.Column] as HierarchicalListViewColumn;
+			HierarchicalListViewColumn currentColumn = topList.Columns[e.Column] as HierarchicalListViewColumn;
 			// Columns of width 0 are hidden, so clicks on them are ignored.
-			if (curHIColumn.Width == 0)
+			if (currentColumn.Width == 0)
 			{
 				return;
 			}
-			if (m_oldSortColumn != null)
+			if (m_OldSortColumn != null)
 			{
 				// Clicking the same column again reverses the order, and a new column starts
 				// ascending. The very first click keeps the list's current direction.
-				if (m_oldSortColumn.Equals(curHIColumn))
+				if (m_OldSortColumn.Equals(currentColumn))
 				{
 					topList.Sorting = (topList.Sorting == SortDirection.Ascending) ? SortDirection.Descending : SortDirection.Ascending;
 				}
@@ -79,21 +79,20 @@ namespace Cysaren.TreeSize.GUI
 					topList.Sorting = SortDirection.Ascending;
 				}
 			}
-			TreeSizeComparer comparer;
-			comparer = topList.ListViewItemSorter as TreeSizeComparer;
+			TreeSizeComparer comparer = topList.ListViewItemSorter as TreeSizeComparer;
 			if (comparer != null)
 			{
-				comparer.CompareViewType = curHIColumn.ViewType;
+				comparer.CompareViewType = currentColumn.ViewType;
 			}
 			else
 			{
-				comparer = new TreeSizeComparer(curHIColumn.ViewType);
+				comparer = new TreeSizeComparer(currentColumn.ViewType);
 				topList.ListViewItemSorter = comparer;
 			}
 
 			this.ProcessUserFriendly(topList.Sort);
 
-			m_oldSortColumn = curHIColumn;
+			m_OldSortColumn = currentColumn;
 		}
 		/// <summary>
 		/// The wait cursor is always released, even when the action throws.

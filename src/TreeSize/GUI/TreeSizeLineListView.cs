@@ -68,7 +68,7 @@ namespace Cysaren.TreeSize.GUI
 			{
 				// An entry with an error shows only its name, its paths and the error, because its
 				// other values are not meaningful.
-				Result = IsViewTypeForUndefined(pRepresentedViewType); ;
+				Result = IsViewTypeForUndefined(pRepresentedViewType);
 			}
 			else if (pHierarchicalObject is ItemCollectionData)
 			{
@@ -168,11 +168,11 @@ namespace Cysaren.TreeSize.GUI
 		{
 			// The property column gets a third of the width plus 10 pixels, the value column the
 			// rest less 2, e.g. a 240-pixel view gives 90 and 148.
-			int w1 = (this.Width / 3) + 10;
-			int w2 = this.Width - w1 - 2;
+			int lPropertyWidth = (this.Width / 3) + 10;
+			int lValueWidth = this.Width - lPropertyWidth - 2;
 
-			this.Columns.Add("Property", w1, HorizontalAlignment.Left);
-			this.Columns.Add("Value", w2, HorizontalAlignment.Left);
+			this.Columns.Add("Property", lPropertyWidth, HorizontalAlignment.Left);
+			this.Columns.Add("Value", lValueWidth, HorizontalAlignment.Left);
 		}
 
 		private bool DrawGap(ViewType pViewType)

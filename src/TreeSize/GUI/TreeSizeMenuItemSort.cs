@@ -15,7 +15,7 @@ namespace Cysaren.TreeSize.GUI
         #endregion Private Fields
 
 
-        #region Contructor
+        #region Constructor
         public TreeSizeMenuItemSort()
         {
             // These defaults hold until the menu setup assigns other values.
@@ -23,7 +23,7 @@ namespace Cysaren.TreeSize.GUI
             SortDirection = SortDirection.Ascending;
             Click += OnClick;
         }
-        #endregion Contructor
+        #endregion Constructor
 
 
         #region Properties

@@ -376,7 +376,7 @@ namespace  Cysaren.TreeSize.GUI
             IComparer treeViewNodeSorter = treeView.TreeViewNodeSorter;
             SortDirection sortDirection = GlobalSettings.SortDirection;
             TreeNode currentlySelectedNode = treeView.SelectedNode;
-            TreeNode parentCurrents = currentlySelectedNode != null ? currentlySelectedNode.Parent : null;
+            TreeNode currentlySelectedParent = currentlySelectedNode != null ? currentlySelectedNode.Parent : null;
             TreeNode nodeToSelect;
             bool filesView = ((TreeSizeComparer)treeView.TreeViewNodeSorter).CompareViewType == ViewType.Files;
             // Children of a non-folder cannot be ordered by file count, so they are sorted by name
@@ -411,9 +411,9 @@ namespace  Cysaren.TreeSize.GUI
             {
                 nodeToSelect = currentlySelectedNode;
             }
-            else if (parentCurrents != null && parentCurrents.TreeView != null)
+            else if (currentlySelectedParent != null && currentlySelectedParent.TreeView != null)
             {
-                nodeToSelect = parentCurrents;
+                nodeToSelect = currentlySelectedParent;
             }
             else
             {
@@ -774,7 +774,7 @@ namespace  Cysaren.TreeSize.GUI
             }
             if (TreeView.InvokeRequired)
             {
-                TreeView.BeginInvoke(new DelegateGenericSingleParameter<ChangedCause>(ProcessInstanceChanged), new object[] { (ChangedCause)pEventArgs.ReferencedObject });
+                TreeView.BeginInvoke(new DelegateGenericSingleParameter<ChangedCause>(ProcessInstanceChanged), new object[] { pEventArgs.ReferencedObject });
                 return;
             }
             ProcessInstanceChanged(pEventArgs.ReferencedObject);

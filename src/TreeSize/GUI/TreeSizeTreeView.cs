@@ -76,7 +76,7 @@ namespace Cysaren.TreeSize.GUI
             // The Sorted flag of the root-level nodes is cleared while TreeSizeTreeNode.Sort
             // rearranges them and set again afterwards. Running this through ProcessUserFriendly
             // keeps the view inside one BeginUpdate/EndUpdate pair.
-            DelegateParameterless doNothing = delegate()
+            DelegateParameterless sortNodes = delegate()
             {
                 SetSorting(false);
                 TreeSizeTreeNode.Sort(Nodes, TreeViewNodeSorter, GlobalSettings.SortDirection);
@@ -84,7 +84,7 @@ namespace Cysaren.TreeSize.GUI
             };
 
 
-            ProcessUserFriendly(doNothing);
+            ProcessUserFriendly(sortNodes);
             Sorted = true;
 
 
@@ -212,7 +212,7 @@ namespace Cysaren.TreeSize.GUI
                 Timer.Tick += OnTimerTick;
             }
 
-            m_MinimalNumberOfTicks = 0x1; // to let timer run at least one more tick, which is necessary in case all nodes
+            m_MinimalNumberOfTicks = 1; // to let timer run at least one more tick, which is necessary in case all nodes
             // where attached to the timer already and no new nodes will appear
 
             Timer.Enabled = true; // start or restart is handled by windows internal timer implementation
@@ -508,7 +508,7 @@ namespace Cysaren.TreeSize.GUI
                     n.ReferencedObject.HasChanged = false;
                 }
 
-                if (n.ReferencedObject.IsCurrentlyTraversing || m_MinimalNumberOfTicks > 0x0)
+                if (n.ReferencedObject.IsCurrentlyTraversing || m_MinimalNumberOfTicks > 0)
                 {
                     timerShallStop = false;
                 }
