@@ -287,6 +287,11 @@ namespace Cysaren.TreeSize.Tests
         {
             using (TestWindow w = new TestWindow().Start())
             {
+                // A Refresh of docs before the Delete, and an Expand of its collection after it,
+                // keep the totals to what is on disk.
+                w.Form.TreeView.SelectedNode = w.Child(w.Root, "docs");
+                w.ClickCommand(w.Form.TreeView, "Refresh");
+                TestWindow.WaitFor(() => !w.Root.ReferencedObject.IsCurrentlyTraversing && !w.Form.TreeView.IsTimerActive);
                 TopXXXListView top = w.ShowTopFiles();
                 top.Items[1].Selected = true;
                 w.ClickCommand(top, "Delete");
@@ -294,7 +299,16 @@ namespace Cysaren.TreeSize.Tests
                 Assert.False(File.Exists(Path.Combine(w.Dir, "docs", "a.doc")));
                 Assert.Equal("top.txt=|song.mp3=|b.txt=|", Rows(top, ViewType.FullPath));
                 Assert.Equal(63000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
-                Assert.Equal(3000, w.Child(w.Root, "docs").ReferencedObject.GetPlainSizeValue(ViewType.Size));
+                TreeSizeTreeNode docs = w.Child(w.Root, "docs");
+                Assert.Equal(3000, docs.ReferencedObject.GetPlainSizeValue(ViewType.Size));
+
+                docs.Expand();
+                TestWindow.Pump();
+                TreeSizeTreeNode files = (TreeSizeTreeNode)Assert.Single(docs.Nodes);
+                files.Expand();
+                TestWindow.WaitFor(() => files.Nodes.Count == 1 && !w.Form.TreeView.IsTimerActive);
+                Assert.Equal(3000, docs.ReferencedObject.GetPlainSizeValue(ViewType.Size));
+                Assert.Equal(63000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
             }
         }
 

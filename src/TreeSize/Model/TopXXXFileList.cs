@@ -72,8 +72,22 @@ namespace Cysaren.TreeSize.Model
         #region member functions
         public IHierarchicalObject Add(IHierarchicalEnumerator pEnumerator, IHierarchicalObject pParent)
         {
+            // An entry of this path listed under another collection comes from an earlier scan of
+            // the folder, so it gives way to the rescanned file.
+            lock (((System.Collections.ICollection)FileList).SyncRoot)
+            {
+                int lPosition = FileList.FindIndex(delegate(IHierarchicalObject pEntry)
+                {
+                    return pEnumerator.GetFullPath().Equals(pEntry.GetFormattedString(ViewType.FullPath)) && ParentList[pEntry] != pParent;
+                });
+                if (lPosition >= 0)
+                {
+                    RemoveAt(lPosition);
+                }
+            }
+
             // Returns null without building anything when the list is full and the file is smaller
-            // than the last (smallest) entry, or when its path is already listed.
+            // than the last (smallest) entry, or when its path is already listed under this collection.
             if (
                 (FileList.Count == MaxLength && pEnumerator.GetSize().CompareTo(FileList[FileList.Count - 1].GetPlainSizeValue(ViewType.Size)) < 0)
                 || ContainsEntry(pEnumerator.GetFullPath()))
