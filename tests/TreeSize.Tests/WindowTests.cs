@@ -287,8 +287,12 @@ namespace Cysaren.TreeSize.Tests
         {
             using (TestWindow w = new TestWindow().Start())
             {
-                // A Refresh of docs before the Delete, and an Expand of its collection after it,
+                // Top files shown before a Refresh of docs lists the rescanned files on the next
+                // visit; the Refresh before the Delete, and an Expand of docs' collection after it,
                 // keep the totals to what is on disk.
+                w.ShowTopFiles();
+                File.WriteAllBytes(Path.Combine(w.Dir, "docs", "new.txt"), new byte[5000]);
+                w.Tabs.SelectedIndex = 0;
                 w.Form.TreeView.SelectedNode = w.Child(w.Root, "docs");
                 w.ClickCommand(w.Form.TreeView, "Refresh");
                 TestWindow.WaitFor(() => !w.Root.ReferencedObject.IsCurrentlyTraversing && !w.Form.TreeView.IsTimerActive);
@@ -297,18 +301,18 @@ namespace Cysaren.TreeSize.Tests
                 w.ClickCommand(top, "Delete");
                 TestWindow.Pump();
                 Assert.False(File.Exists(Path.Combine(w.Dir, "docs", "a.doc")));
-                Assert.Equal("top.txt=|song.mp3=|b.txt=|", Rows(top, ViewType.FullPath));
-                Assert.Equal(63000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
+                Assert.Equal("top.txt=|song.mp3=|new.txt=|b.txt=|", Rows(top, ViewType.FullPath));
+                Assert.Equal(68000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
                 TreeSizeTreeNode docs = w.Child(w.Root, "docs");
-                Assert.Equal(3000, docs.ReferencedObject.GetPlainSizeValue(ViewType.Size));
+                Assert.Equal(8000, docs.ReferencedObject.GetPlainSizeValue(ViewType.Size));
 
                 docs.Expand();
                 TestWindow.Pump();
                 TreeSizeTreeNode files = (TreeSizeTreeNode)Assert.Single(docs.Nodes);
                 files.Expand();
-                TestWindow.WaitFor(() => files.Nodes.Count == 1 && !w.Form.TreeView.IsTimerActive);
-                Assert.Equal(3000, docs.ReferencedObject.GetPlainSizeValue(ViewType.Size));
-                Assert.Equal(63000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
+                TestWindow.WaitFor(() => files.Nodes.Count == 2 && !w.Form.TreeView.IsTimerActive);
+                Assert.Equal(8000, docs.ReferencedObject.GetPlainSizeValue(ViewType.Size));
+                Assert.Equal(68000, w.Root.ReferencedObject.GetPlainSizeValue(ViewType.Size));
             }
         }
 

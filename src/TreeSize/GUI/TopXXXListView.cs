@@ -22,12 +22,23 @@ namespace Cysaren.TreeSize.GUI
 
         #region Properties
         /// <summary>
-        /// Gets the list that is shown, or null while nothing is shown.
+        /// Gets the list that is shown, or null while nothing is shown or once that list has changed.
         /// </summary>
         public ISortedList CurrentTopXXXList
         {
             get { return m_CurrentTopXXXList; }
-            private set { m_CurrentTopXXXList = value; }
+            private set
+            {
+                if (m_CurrentTopXXXList != null)
+                {
+                    m_CurrentTopXXXList.InstanceChanged -= new DelegateParameterless(OnCurrentTopXXXListChanged);
+                }
+                m_CurrentTopXXXList = value;
+                if (m_CurrentTopXXXList != null)
+                {
+                    m_CurrentTopXXXList.InstanceChanged += new DelegateParameterless(OnCurrentTopXXXListChanged);
+                }
+            }
         }
 
         /// <summary>
@@ -125,6 +136,17 @@ namespace Cysaren.TreeSize.GUI
             Items.Clear();
             Items.AddRange(lItems);
             EndUpdate();
+        }
+        #endregion
+
+        #region Private Methods
+        /// <summary>
+        /// Forgets the shown list when its entries change, so the next visit fills the view again.
+        /// The event can come from the scan's thread, so nothing else is done here.
+        /// </summary>
+        private void OnCurrentTopXXXListChanged()
+        {
+            CurrentTopXXXList = null;
         }
         #endregion
 
